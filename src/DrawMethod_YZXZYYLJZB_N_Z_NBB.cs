@@ -95,9 +95,9 @@ namespace DrawMethod_YZXZYYLJZB_N_Z_NBB
                 {
                     a1 = a1 - Math.PI;
                 }
-                // When X1 equals X0, neither shift applies.
+                // When X1 equals X0, atan gives 0 as for X1 < X0, so the second shift applies too.
                 var Pi = a1 + a - Math.PI / 2;
-                if (X1 - X0 < 0)
+                if (X1 - X0 <= 0)
                 {
                     Pi = Pi - Math.PI;
                 }

@@ -46,7 +46,7 @@ public class DrawMethodTests
     [Theory]
     [InlineData(6100, 200)]
     [InlineData(-5900, 200)]
-    [InlineData(100, 6200)]
+    [InlineData(100, -5800)]
     public void TurnsTheSectionAcrossTheRunWithTheSameSideOnTheRight(double x1, double y1)
     {
         var solid = Draw(changes: new[] { ("X1", x1), ("Y1", y1) });
