@@ -158,15 +158,15 @@ namespace DrawMethod_YZXZYYLJZB_N_Z_NBB
                 CCreateObject.ObjectMove(r4, new Point(0, 0, 0), new Point(X1, Y1, Z1));
 
 
-                ulong[] hm0b1 = { r1, r2 };
-                var hm0a1 = CCreateObject.LoftSolid(ref hm0b1[0], hm0b1.Length);
+                ulong[] bodyOutlines = { r1, r2 };
+                var body = CCreateObject.LoftSolid(ref bodyOutlines[0], bodyOutlines.Length);
 
-                ulong[] hm0b2 = { r3, r4 };
-                var hm0a2 = CCreateObject.LoftSolid(ref hm0b2[0], hm0b2.Length);
+                ulong[] channelOutlines = { r3, r4 };
+                var channel = CCreateObject.LoftSolid(ref channelOutlines[0], channelOutlines.Length);
 
                 // The outer body comes first, so the channel is taken away from it.
-                ulong[] hm0b3 = { hm0a1, hm0a2 };
-                ulong hm0a3 = CCreateObject.BoolDiff(ref hm0b3[0], hm0b3.Length);
+                ulong[] parts = { body, channel };
+                var solid = CCreateObject.BoolDiff(ref parts[0], parts.Length);
 
 
 
@@ -178,17 +178,17 @@ namespace DrawMethod_YZXZYYLJZB_N_Z_NBB
 
                 foreach (var item in s)
                 {
-                    Tools.AddXData(hm0a3, item.Key, item.Value);
+                    Tools.AddXData(solid, item.Key, item.Value);
                 }
 
                 foreach (var item in d)
                 {
-                    Tools.AddXData(hm0a3, item.Key, item.Value.ToString());
+                    Tools.AddXData(solid, item.Key, item.Value.ToString());
                 }
 
                 // s must hold a "color" string that WebColorConverter can read.
                 var color = (Color)new WebColorConverter().ConvertFromString(s["color"]);
-                Tools.SetObjectColor(hm0a3, color.R, color.G, color.B);
+                Tools.SetObjectColor(solid, color.R, color.G, color.B);
             });
     }
 }
