@@ -96,10 +96,10 @@ namespace DrawMethod_YZXZYYLJZB_N_Z_NBB
                     a1 = a1 - Math.PI;
                 }
                 // When X1 equals X0, atan gives 0 as for X1 < X0, so the second shift applies too.
-                var Pi = a1 + a - Math.PI / 2;
+                var rotation = a1 + a - Math.PI / 2;
                 if (X1 - X0 <= 0)
                 {
-                    Pi = Pi - Math.PI;
+                    rotation = rotation - Math.PI;
                 }
 
                 // The profile is drawn in the XZ plane about the origin. Both rotations must come
@@ -117,7 +117,7 @@ namespace DrawMethod_YZXZYYLJZB_N_Z_NBB
                              new Point(w56a+w56,0,H1),
                 };
                 var r1 = CCreateObject.CreatePline(ref daitiLeft[0], daitiLeft.Length, true);
-                CCreateObject.ObjectTransform_Z(r1, Pi);
+                CCreateObject.ObjectTransform_Z(r1, rotation);
                 CCreateObject.ObjectTransform_Y(r1, B);
                 CCreateObject.ObjectMove(r1, new Point(0, 0, 0), new Point(X0, Y0, Z0));
 
@@ -136,7 +136,7 @@ namespace DrawMethod_YZXZYYLJZB_N_Z_NBB
                              new Point(w56a+w56,0,H1),
                 };
                 var r2 = CCreateObject.CreatePline(ref daitiLeft1[0], daitiLeft1.Length, true);
-                CCreateObject.ObjectTransform_Z(r2, Pi);
+                CCreateObject.ObjectTransform_Z(r2, rotation);
                 CCreateObject.ObjectTransform_Y(r2, B);
                 CCreateObject.ObjectMove(r2, new Point(0, 0, 0), new Point(X1, Y1, Z1));
                 // The inner channel is centred on zero: w8 and w10s are half widths and w9 adds W9
@@ -145,7 +145,7 @@ namespace DrawMethod_YZXZYYLJZB_N_Z_NBB
                     new Point(-w10s,0 , H12 -  H8), new Point( -w9 , 0, H12 - H8 - H9), new Point( -w9 , 0,  H6 + H7) , new Point( -w8 , 0, H6) , new Point(  w8 , 0,  H6) , new Point(  w9 , 0,  H6 + H7)  , new Point(  w9 , 0,H12 - H8 - H9) , new Point(  w10s , 0,  H12 -  H8) ,
                      };
                 var r3 = CCreateObject.CreatePline(ref gangchuan[0], gangchuan.Length, true);
-                CCreateObject.ObjectTransform_Z(r3, Pi);
+                CCreateObject.ObjectTransform_Z(r3, rotation);
                 CCreateObject.ObjectTransform_Y(r3, B);
                 CCreateObject.ObjectMove(r3, new Point(0, 0, 0), new Point(X0, Y0, Z0));
 
@@ -153,7 +153,7 @@ namespace DrawMethod_YZXZYYLJZB_N_Z_NBB
                     new Point(-w10s,0 , H12 -  H8), new Point( -w9 , 0, H12 - H8 - H9), new Point( -w9 , 0,  H6 + H7) , new Point( -w8 , 0, H6) , new Point(  w8 , 0,  H6) , new Point(  w9 , 0,  H6 + H7)  , new Point(  w9 , 0,H12 - H8 - H9) , new Point(  w10s , 0,  H12 -  H8) ,
                      };
                 var r4 = CCreateObject.CreatePline(ref gangchuan1[0], gangchuan1.Length, true);
-                CCreateObject.ObjectTransform_Z(r4, Pi);
+                CCreateObject.ObjectTransform_Z(r4, rotation);
                 CCreateObject.ObjectTransform_Y(r4, B);
                 CCreateObject.ObjectMove(r4, new Point(0, 0, 0), new Point(X1, Y1, Z1));
 
