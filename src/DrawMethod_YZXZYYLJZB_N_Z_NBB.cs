@@ -67,13 +67,11 @@ namespace DrawMethod_YZXZYYLJZB_N_Z_NBB
                 var H13 = H2 + H3;
                 var H12 = H1 - H4;
 
-                double w1s, w2s, w3s;
-
                 // Widths are stretched to fit the skewed section. For example, W1 = 100 at a = 30°
                 // gives sin = 0.5, so w1s = 200; at 90° it stays 100.
-                w1s = W1 / Math.Sin(a);
-                w2s = W2 / Math.Sin(a);
-                w3s = W3 / Math.Sin(a);
+                var w1s = W1 / Math.Sin(a);
+                var w2s = W2 / Math.Sin(a);
+                var w3s = W3 / Math.Sin(a);
                 var w4s1 = w1s * 0.5 + w2s + w3s;
                 var w56 = W4 / Math.Sin(a);
                 var w56a = w1s * 0.5 + w56;
